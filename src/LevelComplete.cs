@@ -20,10 +20,11 @@ public class LevelComplete : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Runs every frame while the flag stays set, so Complete is started again each frame until
-        // the scene loads.
+        // The flag is cleared as the completion starts, so Complete runs once and the next scene
+        // does not complete again.
         if(Coin.levelComplete)
 		{
+			Coin.levelComplete = false;
 			// Checked for null here, yet Start already read its Animator, so it must be assigned
 			// anyway.
 			if(deathTransition != null)

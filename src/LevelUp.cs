@@ -221,8 +221,9 @@ public class LevelUp : MonoBehaviour
 
 	public void Continue()
 	{
-		// Map level is reset before either scene load.
+		// Map level and boss flag are reset before either scene load.
 		MapGenerator.Level = 0;
+		NextLevel.BossLevel = false;
 		source.PlayOneShot(click);
 		SceneManager.LoadScene(main);
 	}
@@ -230,6 +231,7 @@ public class LevelUp : MonoBehaviour
 	public void MainButton()
 	{
 		MapGenerator.Level = 0;
+		NextLevel.BossLevel = false;
 		source.PlayOneShot(click);
 		SceneManager.LoadScene(mainMenu);
 	}

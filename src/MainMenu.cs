@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using System.IO;
 
 /// <summary>
 /// Menu controller shared by the main menu, game over and level-up screens; the three flags choose
@@ -33,8 +34,9 @@ public class MainMenu : MonoBehaviour {
     void Awake ()
     {
         // Awake runs before any Start in the scene, so saved stats are loaded before the menu sets
-        // itself up.
-        if (isMainMenu && PlayerSave.hasSaved)
+        // itself up. The save file, not the static flag, tells whether a save exists, so it is
+        // also read after the game is started again.
+        if (isMainMenu && File.Exists(Application.persistentDataPath + "/PlayerData.json"))
         {
             playerSave.LoadGame();
         }

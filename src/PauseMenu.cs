@@ -85,8 +85,11 @@ public class PauseMenu : MonoBehaviour {
     public void ExitButton()
     {
         source.PlayOneShot(click);
-        // paused is static and carries into the next scene, so it is cleared before leaving.
+        // paused, the level and the boss flag are static and carry into the next scene, so they
+        // are cleared before leaving, as PlayerStats.Dead does.
         paused = false; 
+        MapGenerator.Level = 0;
+        NextLevel.BossLevel = false;
         // PlayerGenerator spawns a player only when its static Player is null. A destroyed object
         // compares equal to null, so the menu flow can spawn a fresh one.
         Destroy(player.gameObject); 

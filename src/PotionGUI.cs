@@ -272,7 +272,8 @@ public class PotionGUI : MonoBehaviour {
     //Health potion
     public void MaxHealth()
     {
-        PlayerStats.Health = PlayerTopDownController.maxHealth;
+        // Health counts from zero, so full health is maxHealth - 1, as Coin caps it.
+        PlayerStats.Health = PlayerTopDownController.maxHealth - 1;
         // A short timer that ends the potion state almost at once through the shared expiry path.
         timeTilOver = 0.1f;
         hasPotion = false;

@@ -8,8 +8,7 @@ using UnityEngine.UI;
 public class SkillProgression : MonoBehaviour
 {
     /// <summary>
-    /// Points still to spend this visit. It is static, so it survives scene reloads until Enable
-    /// resets it to 3. It also indexes lastAdded as minusOne - 1, so lastAdded needs at least 3
+    /// Points still to spend this visit. Start and Enable reset it to 3. It also indexes lastAdded as minusOne - 1, so lastAdded needs at least 3
     /// slots.
     /// </summary>
     public static int minusOne = 3;
@@ -63,6 +62,7 @@ public class SkillProgression : MonoBehaviour
     {
 
         source = GetComponent<AudioSource>();
+        minusOne = 3;
         points.text = "" + minusOne;
 
         newMaxHealth = PlayerTopDownController.maxHealth;
@@ -477,6 +477,7 @@ public class SkillProgression : MonoBehaviour
 
             // Clears the per-level counters shown in the run summary.
             PlayerStats.levelTime = 0;
+            PlayerStats.minutes = 0;
             Enemy.kills = 0;
             Coin.totalCollected = 0;
 

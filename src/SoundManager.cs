@@ -21,6 +21,7 @@ public class SoundManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        source.volume = SettingManager.musicChange;
         // Follows PauseMenu.paused every frame, so the music resumes as soon as the pause flag
         // clears.
         if (PauseMenu.paused)
