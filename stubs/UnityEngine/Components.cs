@@ -72,14 +72,8 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
         /// <summary>Host's part: the distance along a ray to this collider, or -1; -2 when it holds the origin.</summary>
         internal virtual float Cast(Vector2 o, Vector2 d) { return -1; }
-        internal Vector2 Center(Vector3 scale)
-        {
-            Vector3 p = transform.position;
-            return new Vector2(p.x + offset.x * scale.x, p.y + offset.y * scale.y);
-        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -88,7 +82,7 @@ namespace UnityEngine
         internal override float Cast(Vector2 o, Vector2 d)
         {
             Vector3 s = transform.lossyScale;
-            Vector2 c = Center(s);
+            Vector2 c = transform.position;
             float hx = Math.Abs(size.x * s.x) / 2, hy = Math.Abs(size.y * s.y) / 2;
             if (Math.Abs(o.x - c.x) <= hx && Math.Abs(o.y - c.y) <= hy) return -2;
             float near = 0, far = float.MaxValue;
@@ -112,7 +106,7 @@ namespace UnityEngine
         {
             Vector3 s = transform.lossyScale;
             float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-            Vector2 c = Center(s);
+            Vector2 c = transform.position;
             float fx = o.x - c.x, fy = o.y - c.y, cc = fx * fx + fy * fy - r * r;
             if (cc <= 0) return -2;
             float b = fx * d.x + fy * d.y, disc = b * b - cc;
