@@ -111,7 +111,8 @@ public class ResultsTests : GameTest
     [Fact]
     public void ScoreBandsGiveTheRankAndItsExperience()
     {
-        var runs = new[] { (kills: 100, minutes: 2, coins: 150, dead: false), (50, 5, 50, false), (0, 6, 0, false), (100, 0, 150, true) };
+        // Kills, minutes, coins and death of a run for each rank, A to F.
+        var runs = new[] { (100, 2, 150, false), (50, 5, 50, false), (0, 6, 0, false), (100, 0, 150, true) };
         for (int rank = 0; rank < 4; rank++)
         {
             Relaunch();
