@@ -30,15 +30,17 @@ public static class Scenes
     /// <summary>A scene object holding the script, an AudioSource, a SpriteRenderer, an Animator and any others named.</summary>
     public static T Script<T>(string name, params Type[] others) where T : Component
     {
-        GameObject g = Obj(name, typeof(AudioSource), typeof(SpriteRenderer), typeof(Animator));
-        foreach (Type t in others) g.AddComponent(t);
-        return (T)g.AddComponent(typeof(T));
+        return Fill<T>(Obj(name, typeof(AudioSource), typeof(SpriteRenderer), typeof(Animator)), others);
     }
 
-    /// <summary>The same as a prefab, kept out of the scene.</summary>
+    /// <summary>The same as a prefab with a box collider, kept out of the scene.</summary>
     public static T Prefab<T>(string name, params Type[] others) where T : Component
     {
-        GameObject g = Host.Prefab(name, typeof(AudioSource), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D));
+        return Fill<T>(Host.Prefab(name, typeof(AudioSource), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D)), others);
+    }
+
+    static T Fill<T>(GameObject g, Type[] others) where T : Component
+    {
         foreach (Type t in others) g.AddComponent(t);
         return (T)g.AddComponent(typeof(T));
     }
