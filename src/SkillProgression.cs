@@ -344,7 +344,7 @@ public class SkillProgression : MonoBehaviour
     /// Restores the board to how it stood at the start of the visit. Row pointers go back to
     /// pointsIn*, and staged values reload from PlayerTopDownController, which Next has not yet
     /// changed. When fewer than 3 points are held, index pointsIn + 1 is also touched, so rows need
-    /// four toggles.
+    /// four toggles. With 3 points the fourth toggle is unlocked; a full row stays as Start left it.
     /// </summary>
     private void Enable()
     {
@@ -354,9 +354,8 @@ public class SkillProgression : MonoBehaviour
             Health[pointsInHealth].GetComponent<Toggle>().interactable = true;
             Health[pointsInHealth + 1].GetComponent<Toggle>().interactable = false;
         }
-        else if (pointsInHealth >= 3)
+        else if (pointsInHealth == 3)
         {
-            Health[pointsInHealth].GetComponent<Toggle>().interactable = false;
             Health[3].GetComponent<Toggle>().interactable = true;
         }
 
@@ -365,9 +364,8 @@ public class SkillProgression : MonoBehaviour
             Movement[pointsInMovement].GetComponent<Toggle>().interactable = true;
             Movement[pointsInMovement+1].GetComponent<Toggle>().interactable = false;
         }
-        else if (pointsInMovement >= 3)
+        else if (pointsInMovement == 3)
         {
-            Movement[pointsInMovement].GetComponent<Toggle>().interactable = false;
             Movement[3].GetComponent<Toggle>().interactable = true;
         }
 
@@ -376,10 +374,9 @@ public class SkillProgression : MonoBehaviour
             Dex[pointsInAttack].GetComponent<Toggle>().interactable = true;
             Dex[pointsInAttack + 1].GetComponent<Toggle>().interactable = false;
         }
-        else if (pointsInAttack >= 3)
+        else if (pointsInAttack == 3)
         {
             Dex[3].GetComponent<Toggle>().interactable = true;
-            Dex[pointsInAttack].GetComponent<Toggle>().interactable = false;
         }
 
         if (pointsInCrit < 3)
@@ -387,20 +384,18 @@ public class SkillProgression : MonoBehaviour
             CritChance[pointsInCrit].GetComponent<Toggle>().interactable = true;
             CritChance[pointsInCrit + 1].GetComponent<Toggle>().interactable = false;
         }
-        else if (pointsInCrit >= 3)
+        else if (pointsInCrit == 3)
         {
             CritChance[3].GetComponent<Toggle>().interactable = true;
-            CritChance[pointsInCrit].GetComponent<Toggle>().interactable = false;
         }
         if (pointsInDamage < 3)
         {
             Strength[pointsInDamage].GetComponent<Toggle>().interactable = true;
             Strength[pointsInDamage + 1].GetComponent<Toggle>().interactable = false;
         }
-        else if (pointsInDamage >= 3)
+        else if (pointsInDamage == 3)
         {
             Strength[3].GetComponent<Toggle>().interactable = true;
-            Strength[pointsInDamage].GetComponent<Toggle>().interactable = false;
         }
 
         minusOne = 3;

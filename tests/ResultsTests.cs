@@ -109,6 +109,23 @@ public class ResultsTests : GameTest
     }
 
     [Fact]
+    public void RevertLeavesAFullRowLockedAndUnlocksTheFourthToggleOfARowWithThree()
+    {
+        // Earlier visits filled health and put three points in attack.
+        SkillProgression.pointsInHealth = 4;
+        SkillProgression.pointsInAttack = 3;
+        var skills = Results().SkillBoard.GetComponent<SkillProgression>();
+        skills.gameObject.SetActive(true);
+        Host.Frame();
+        skills.Movement[0].isOn = skills.Movement[1].isOn = skills.Movement[2].isOn = true;
+        skills.Revert();
+        Assert.Equal("3", skills.points.text);
+        Assert.True(skills.Health.All(t => t.isOn && !t.interactable));
+        Assert.True(skills.Movement[0].interactable && !skills.Movement[0].isOn);
+        Assert.True(skills.Dex[3].interactable);
+    }
+
+    [Fact]
     public void ScoreBandsGiveTheRankAndItsExperience()
     {
         // Kills, minutes, coins and death of a run for each rank, A to F.
