@@ -57,8 +57,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject g in Host.objects)
-                    if (g.tag == "MainCamera" && g.activeInHierarchy && g.GetComponent<Camera>() != null) return g.GetComponent<Camera>();
+                foreach (GameObject g in Host.Active())
+                    if (g.tag == "MainCamera" && g.GetComponent<Camera>() != null) return g.GetComponent<Camera>();
                 return null;
             }
         }
@@ -158,9 +158,8 @@ namespace UnityEngine
             if ((layerMask & 1) == 0) return hit;
             Vector2 d = direction.normalized;
             float best = distance;
-            foreach (GameObject g in Host.objects)
+            foreach (GameObject g in Host.Active())
             {
-                if (g.destroyed || !g.activeInHierarchy) continue;
                 foreach (Component c in g.components)
                 {
                     if (!(c is Collider2D col) || !col.enabled) continue;

@@ -102,8 +102,8 @@ namespace UnityEngine
         /// <summary>The first active scene object of that name.</summary>
         public static GameObject Find(string name)
         {
-            foreach (GameObject g in Host.objects)
-                if (g.name == name && !g.destroyed && g.activeInHierarchy) return g;
+            foreach (GameObject g in Host.Active())
+                if (g.name == name) return g;
             return null;
         }
     }
