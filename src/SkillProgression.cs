@@ -8,8 +8,8 @@ using UnityEngine.UI;
 public class SkillProgression : MonoBehaviour
 {
     /// <summary>
-    /// Points still to spend this visit. Start and Enable reset it to 3. It also indexes lastAdded as minusOne - 1, so lastAdded needs at least 3
-    /// slots.
+    /// Points still to spend this visit. Start and Enable reset it to 3. It also indexes lastAdded
+    /// as minusOne - 1, so lastAdded needs at least 3 slots.
     /// </summary>
     public static int minusOne = 3;
 
