@@ -38,7 +38,7 @@ public class Chest : MonoBehaviour {
 			isOpened = true;
 			StartCoroutine (Collect ());
 		}
-		else if (isOpened == false)
+		else if (isOpened == false && other.gameObject.tag == "Player")
 		{
 			toolTip.SetActive(true);
 			source.PlayOneShot(lockedSound);

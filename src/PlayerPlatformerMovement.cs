@@ -58,7 +58,7 @@ public class PlayerPlatformerMovement : MonoBehaviour {
 
         if (Input.GetKey("d"))
         {
-            currentVelocity = currentVelocity + (AccelerationRate + Time.deltaTime);
+            currentVelocity = currentVelocity + (AccelerationRate * Time.deltaTime);
             GetComponent<Rigidbody2D>().velocity = new Vector2(currentVelocity, GetComponent<Rigidbody2D>().velocity.y);
         }
         if (Input.GetKeyUp("d"))
@@ -70,7 +70,7 @@ public class PlayerPlatformerMovement : MonoBehaviour {
 
         if (Input.GetKey("a"))
         {
-            currentVelocity = currentVelocity + (AccelerationRate + Time.deltaTime);
+            currentVelocity = currentVelocity + (AccelerationRate * Time.deltaTime);
             // currentVelocity is a magnitude, and the key decides its sign.
             GetComponent<Rigidbody2D>().velocity = new Vector2(-currentVelocity, GetComponent<Rigidbody2D>().velocity.y);
         }

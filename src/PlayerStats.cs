@@ -146,14 +146,13 @@ public class PlayerStats : MonoBehaviour
         anim.SetInteger("State", 1);
         GetComponent<SpriteRenderer>().enabled = false;
         GetComponent<BoxCollider2D>().enabled = false;
-        // Waits in scaled time, so this must finish before timeScale goes to 0 or the next wait
-        // never ends.
+        // Waits in scaled time, so this must finish before timeScale goes to 0.
         yield return new WaitForSeconds(3f);
         Time.timeScale = 0;
         MapGenerator.Level = 0;
         NextLevel.BossLevel = false;
-        // This wait still counts scaled time after timeScale is 0.
-        yield return new WaitForSeconds(0.01f);
+        // Real time, since scaled time stands still once timeScale is 0.
+        yield return new WaitForSecondsRealtime(0.01f);
         SceneManager.LoadScene(GameOver);
         Destroy(gameObject);
     }

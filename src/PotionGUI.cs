@@ -30,6 +30,10 @@ public class PotionGUI : MonoBehaviour {
     /// Subtracted from the swing cooldown, for example 0.75 down to 0.45.
     /// </summary>
     private float cooldownInc = 0.3f;
+    /// <summary>
+    /// The timed potions drunk for the running effect, so only these are reversed when it ends.
+    /// </summary>
+    private bool speedDrunk, damageDrunk, attackSpeedDrunk;
 
     //Time until the potion effect is over.
     private float timeTilOver = 10.0f;
@@ -182,7 +186,7 @@ public class PotionGUI : MonoBehaviour {
             }
 
             // Plays the short press animation only with nothing to drink.
-            if(!hasPotion&&!empty)
+            if(!hasPotion&&!potionActivated)
             {
                 StartCoroutine(onPress());
             }
@@ -198,17 +202,18 @@ public class PotionGUI : MonoBehaviour {
         {
             //Count down until the potion effect is over
             timeTilOver -= Time.deltaTime;
-            // All timed effects end together and each is reversed by the same amount, so base
-            // stats come back exactly.
+            // All timed effects end together and each drunk one is reversed by the same amount, so
+            // base stats come back exactly. One picked up while they ran stays held.
             if (timeTilOver <= 0)
             {
-                if (Potion.SpeedPotionActive) { SpeedDown();faded = false; Potion.SpeedPotionActive = false;  }
-                if (Potion.ATKPotionActive) { AttackSpeedDown();faded = false; Potion.ATKPotionActive = false;  }
-                if (Potion.damagePotionActive) { DamageDown();faded = false; Potion.damagePotionActive = false;  }
+                if (speedDrunk) { SpeedDown();faded = false; Potion.SpeedPotionActive = false; speedDrunk = false; }
+                if (attackSpeedDrunk) { AttackSpeedDown();faded = false; Potion.ATKPotionActive = false; attackSpeedDrunk = false; }
+                if (damageDrunk) { DamageDown();faded = false; Potion.damagePotionActive = false; damageDrunk = false; }
                 anim.SetInteger("State", 0);
                 StartCoroutine(onRelease());
                 empty = true;             
                 potionActivated = false;
+                chugsound = false;
                 hasPotion = false;
                 // Restores the full 10 seconds, which health and coin potions shorten to 0.1.
                 timeTilOver = timeTilOverTemp;
@@ -238,6 +243,7 @@ public class PotionGUI : MonoBehaviour {
     public void SpeedUp()
     {
         PlayerTopDownController.speed += speedInc;
+        speedDrunk = true;
         potionActivated = true;
     }
     public void SpeedDown()
@@ -249,6 +255,7 @@ public class PotionGUI : MonoBehaviour {
     public void DamageUp()
     {
         PlayerTopDownController.attackMaxDamage += damageInc;
+        damageDrunk = true;
         hasPotion = false;
         potionActivated = true;
     }
@@ -265,6 +272,7 @@ public class PotionGUI : MonoBehaviour {
     public void AttackSpeedUp()
     {
         PlayerTopDownController.coolDown -= cooldownInc;
+        attackSpeedDrunk = true;
         hasPotion = false;
         potionActivated = true;
     }
@@ -274,8 +282,9 @@ public class PotionGUI : MonoBehaviour {
     {
         // Health counts from zero, so full health is maxHealth - 1, as Coin caps it.
         PlayerStats.Health = PlayerTopDownController.maxHealth - 1;
-        // A short timer that ends the potion state almost at once through the shared expiry path.
-        timeTilOver = 0.1f;
+        // A short timer that ends the potion state almost at once through the shared expiry path,
+        // unless a timed effect drunk before or with it runs on its own timer.
+        if (!potionActivated) { timeTilOver = 0.1f; }
         hasPotion = false;
         potionActivated = true;
     }
@@ -283,7 +292,7 @@ public class PotionGUI : MonoBehaviour {
     //Coin potion
     public void CoinSpawn()
     {
-        timeTilOver = 0.1f;
+        if (!potionActivated) { timeTilOver = 0.1f; }
         // 20 coins in a 3 by 5 unit box around the player.
         for (int i = 0; i < 20; i++)
         {

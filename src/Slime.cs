@@ -17,7 +17,7 @@ public class Slime : MonoBehaviour
         {
             // Scale pulses between 3 and 3.25. One full cycle takes 0.5 × speed seconds, so 0.5 s
             // at speed 1. The pulse stops once health reaches 0.
-            transform.localScale = new Vector3(3 + Mathf.PingPong(Time.time / speed, .25f), 3 + Mathf.PingPong(Time.time / speed, .25f), transform.position.z);
+            transform.localScale = new Vector3(3 + Mathf.PingPong(Time.time / speed, .25f), 3 + Mathf.PingPong(Time.time / speed, .25f), transform.localScale.z);
         }
         
     }

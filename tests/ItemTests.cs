@@ -211,9 +211,12 @@ public class ItemTests : GameTest
         Drink();
         Assert.Equal(13, PlayerTopDownController.attackMaxDamage);
         Assert.Equal(coolDown - 0.3f, PlayerTopDownController.coolDown, 5);
+        // A potion picked up while an effect runs is not reversed when it ends, and stays held.
+        Potion.SpeedPotionActive = true;
         Host.Seconds(10);
         Assert.Equal(5, PlayerTopDownController.attackMaxDamage);
         Assert.Equal(coolDown, PlayerTopDownController.coolDown, 5);
+        Assert.Equal(4, PlayerTopDownController.speed);
         PlayerTopDownController.maxHealth = 10;
         Potion.healthPotionActive = Potion.coinPotionActive = true;
         Host.Frame();
@@ -223,6 +226,10 @@ public class ItemTests : GameTest
         List<GameObject> coins = Host.Objects("Coin(Clone)");
         Assert.Equal(20, coins.Count);
         Assert.All(coins, c => Assert.InRange(c.transform.position.y, 2.2f - 2.5f, 2.2f + 2.5f));
+        // Drunk with them, the speed potion keeps its ten seconds.
+        Assert.Equal(6, PlayerTopDownController.speed);
+        Host.Seconds(10);
+        Assert.Equal(4, PlayerTopDownController.speed);
         Drink();
         Assert.Same(gui.emptySound, Played(gui).Last());
     }

@@ -98,7 +98,10 @@ public class PlayerTests : GameTest
         body.initialVelocity = 1;
         body.finalVelocity = 30;
         Host.Hold("d");
-        Host.Frame(5);
+        Host.Seconds(1);
+        // 10 a second; the first frame's step is lifted to initialVelocity.
+        Assert.Equal(1 + 10 * 0.98f, body.currentVelocity, 3);
+        Host.Seconds(3);
         Assert.Equal(30, body.currentVelocity);
         Assert.True(rigidbody.velocity.x > 0);
         Host.Hold("a");
@@ -123,6 +126,8 @@ public class PlayerTests : GameTest
     {
         Host.AddScene("GameOver", () => { });
         GameObject player = StartLevel();
+        // Without the pause menu, nothing sets the time scale back to 1 after the death stops it.
+        GameObject.Find("PauseMenu").SetActive(false);
         var spikes = Thing<Spikes>();
         var fireBall = Thing<FireBall>();
         var bomb = Thing<Bomb>("Untagged", 0, 0);

@@ -13,6 +13,8 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time { get { return (float)clock; } }
         internal static double clock;
+        /// <summary>Real time, which runs on while timeScale is 0.</summary>
+        internal static double unscaledClock;
     }
 
     public static class Debug
@@ -84,11 +86,18 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    public class WaitForSecondsRealtime
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
+    }
+
     public class Coroutine
     {
         internal MonoBehaviour owner;
         internal System.Collections.IEnumerator routine;
         internal double resumeAt;
+        internal bool realtime;
         internal int frame;
     }
 }
