@@ -98,6 +98,8 @@ namespace UnityEngine
         internal System.Collections.IEnumerator routine;
         internal double resumeAt;
         internal bool realtime;
+        /// <summary>The clock this routine waits on.</summary>
+        internal double clock { get { return realtime ? Time.unscaledClock : Time.clock; } }
         internal int frame;
     }
 }
