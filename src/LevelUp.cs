@@ -23,7 +23,7 @@ public class LevelUp : MonoBehaviour
 	private float scaleBar;
 	private float xpGain;
 	public static float currentXP;
-	private float temp;
+	private float targetXP;
 	private int score;
 	private bool hasLeveled;
 
@@ -109,25 +109,25 @@ public class LevelUp : MonoBehaviour
 		if(score >= 8)
 		{
 			xpGain = 1.2f - (playerLevel * 0.05f);
-			temp = currentXP + xpGain;
+			targetXP = currentXP + xpGain;
 			isRankA = true;
 		}
 		if(score >= 5 && score <= 7)
 		{
 			xpGain = 0.75f - (playerLevel * 0.05f);
-			temp = currentXP + xpGain;
+			targetXP = currentXP + xpGain;
 			isRankB = true;
 		}
 		if(score >= 2 && score <= 4)
 		{
 			xpGain = 0.6f - (playerLevel * 0.05f);
-			temp = currentXP + xpGain;
+			targetXP = currentXP + xpGain;
 			isRankC = true;
 		}
 		if(score <= 1)
 		{
 			xpGain = 0.2f - (playerLevel * 0.05f);
-			temp = currentXP + xpGain;
+			targetXP = currentXP + xpGain;
 			isRankF = true;
 		}
 	}
@@ -142,7 +142,7 @@ public class LevelUp : MonoBehaviour
 			{
 				source.PlayOneShot(xpSound);
 			}
-			if(currentXP <= temp)
+			if(currentXP <= targetXP)
 			{
 				// Bar grows 0.5 per second; scale x doubles as the XP fraction, 1.0 meaning a full
 				// bar.
@@ -159,7 +159,7 @@ public class LevelUp : MonoBehaviour
 				source.PlayOneShot(hooray);
 				hasLeveled = true;
 				currentXP = 0;
-				temp = temp/10f;
+				targetXP = targetXP/10f;
 				LevelUpTitle.SetActive(true);
 				playerLevel = playerLevel + 1;
 				StartCoroutine(levelUp());

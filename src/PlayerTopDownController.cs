@@ -245,8 +245,8 @@ public class PlayerTopDownController : MonoBehaviour {
                         if (hit.collider.tag == "Enemy")
                         {
                             //chance
-                            float tempCrit = UnityEngine.Random.Range(0, 101);
-                            if (tempCrit < critChance)
+                            float critRoll = UnityEngine.Random.Range(0, 101);
+                            if (critRoll < critChance)
                             {
                                 PlayerStats.attack = critAttackDamage;
                                 Debug.Log("Crit");
@@ -284,8 +284,8 @@ public class PlayerTopDownController : MonoBehaviour {
         {
             if (Input.GetButtonDown("Fire2") && arrowAmount > 0)
             {
-                float tempCrit = UnityEngine.Random.Range(0, 101);
-                if (tempCrit < critChance)
+                float critRoll = UnityEngine.Random.Range(0, 101);
+                if (critRoll < critChance)
                 {
                     PlayerStats.ArrowDamage = critArrowDamage;
                 }

@@ -9,9 +9,9 @@ public class SkillProgression : MonoBehaviour
 {
     /// <summary>
     /// Points still to spend this visit. Start and Enable reset it to 3. It also indexes lastAdded
-    /// as minusOne - 1, so lastAdded needs at least 3 slots.
+    /// as pointsLeft - 1, so lastAdded needs at least 3 slots.
     /// </summary>
-    public static int minusOne = 3;
+    public static int pointsLeft = 3;
 
     /// <summary>
     /// Each stat row is treated as four toggles, with index 3 hard-coded as the last one.
@@ -62,8 +62,8 @@ public class SkillProgression : MonoBehaviour
     {
 
         source = GetComponent<AudioSource>();
-        minusOne = 3;
-        points.text = "" + minusOne;
+        pointsLeft = 3;
+        points.text = "" + pointsLeft;
 
         newMaxHealth = PlayerTopDownController.maxHealth;
         newMovement = PlayerTopDownController.speed;
@@ -122,20 +122,20 @@ public class SkillProgression : MonoBehaviour
         }
         
 
-        if (minusOne > 0)
+        if (pointsLeft > 0)
         {
             if (!previous)
             {
                 // Records the toggle for Revert. The first point fills slot 2, the second slot 1
                 // and the last slot 0.
-                lastAdded[minusOne - 1] = Health[healthNextButton];
+                lastAdded[pointsLeft - 1] = Health[healthNextButton];
             }
             maxHealth.text = "" + newMaxHealth;
             if (!previous)
             {
-                minusOne--;
+                pointsLeft--;
             }
-            points.text = "" + minusOne;
+            points.text = "" + pointsLeft;
             Health[healthNextButton].GetComponent<Toggle>().interactable = false;
             healthNextButton++;
             // Only the next toggle in the row is unlocked. After the fourth point none stays
@@ -152,7 +152,7 @@ public class SkillProgression : MonoBehaviour
 
         // Once the last point is spent, every row locks, so no stat can go past three picks per
         // visit.
-        if (minusOne == 0)
+        if (pointsLeft == 0)
         {
             Disable();
         }
@@ -170,18 +170,18 @@ public class SkillProgression : MonoBehaviour
             newMovement += 0.5f;
         }
        
-        if (minusOne > 0)
+        if (pointsLeft > 0)
         {
             if (!previous)
             {
-                lastAdded[minusOne - 1] = Movement[moveNextButton];
+                lastAdded[pointsLeft - 1] = Movement[moveNextButton];
             }
             MaxMovement.text = "" + newMovement;
             if (!previous)
             {
-                minusOne--;
+                pointsLeft--;
             }
-            points.text = "" + minusOne;
+            points.text = "" + pointsLeft;
             Movement[moveNextButton].GetComponent<Toggle>().interactable = false;
             moveNextButton++;
             if (moveNextButton < 4)
@@ -194,7 +194,7 @@ public class SkillProgression : MonoBehaviour
             }
         }
 
-        if (minusOne == 0)
+        if (pointsLeft == 0)
         {
             Disable();
         }
@@ -214,18 +214,18 @@ public class SkillProgression : MonoBehaviour
         {
             newDamageMax += 2;
         }
-        if (minusOne > 0)
+        if (pointsLeft > 0)
         {
             if (!previous)
             {
-                lastAdded[minusOne - 1] = Strength[damNextButton];
+                lastAdded[pointsLeft - 1] = Strength[damNextButton];
             }
             MaxDamage.text = newDamageMin + "-" + newDamageMax;
             if (!previous)
             {
-                minusOne--;
+                pointsLeft--;
             }
-            points.text = "" + minusOne;
+            points.text = "" + pointsLeft;
             Strength[damNextButton].GetComponent<Toggle>().interactable = false;
             damNextButton++;
             if (damNextButton < 4)
@@ -238,7 +238,7 @@ public class SkillProgression : MonoBehaviour
             }
         }
 
-        if (minusOne == 0)
+        if (pointsLeft == 0)
         {
             Disable();
         }
@@ -255,18 +255,18 @@ public class SkillProgression : MonoBehaviour
             newAttack -= 0.1f;
         }
         
-        if (minusOne > 0)
+        if (pointsLeft > 0)
         {
             if (!previous)
             {
-                lastAdded[minusOne - 1] = Dex[dexNextButton];
+                lastAdded[pointsLeft - 1] = Dex[dexNextButton];
             }
             MaxAttack.text = "" + newAttack;
             if (!previous)
             {
-                minusOne--;
+                pointsLeft--;
             }
-            points.text = "" + minusOne;
+            points.text = "" + pointsLeft;
             Dex[dexNextButton].GetComponent<Toggle>().interactable = false;
             dexNextButton++;
             if (dexNextButton < 4)
@@ -279,7 +279,7 @@ public class SkillProgression : MonoBehaviour
             }
         }
 
-        if (minusOne == 0)
+        if (pointsLeft == 0)
         {
             Disable();
         }
@@ -293,18 +293,18 @@ public class SkillProgression : MonoBehaviour
             newCrit += 1;
         }
         
-        if (minusOne > 0)
+        if (pointsLeft > 0)
         {
             if (!previous)
             {
-                lastAdded[minusOne - 1] = CritChance[critNextButton];
+                lastAdded[pointsLeft - 1] = CritChance[critNextButton];
             }
             MaxCrit.text = "" + newCrit + "%";
             if (!previous)
             {
-                minusOne--;
+                pointsLeft--;
             }
-            points.text = "" + minusOne;
+            points.text = "" + pointsLeft;
             CritChance[critNextButton].GetComponent<Toggle>().interactable = false;
             critNextButton++;
             if (critNextButton < 4)
@@ -317,7 +317,7 @@ public class SkillProgression : MonoBehaviour
             }
         }
 
-        if (minusOne == 0)
+        if (pointsLeft == 0)
         {
             Disable();
         }
@@ -398,8 +398,8 @@ public class SkillProgression : MonoBehaviour
             Strength[3].GetComponent<Toggle>().interactable = true;
         }
 
-        minusOne = 3;
-        points.text = "" + minusOne;
+        pointsLeft = 3;
+        points.text = "" + pointsLeft;
 
         healthNextButton = pointsInHealth;
         newMaxHealth = PlayerTopDownController.maxHealth;
@@ -444,7 +444,7 @@ public class SkillProgression : MonoBehaviour
     {
         // Continues only when all three points are spent or the board is already hidden. Otherwise
         // TIP is shown.
-        if (minusOne == 0 || SkillBoard.activeSelf == false)
+        if (pointsLeft == 0 || SkillBoard.activeSelf == false)
         {
             source.Stop();
             source.PlayOneShot(clicked);
@@ -497,7 +497,7 @@ public class SkillProgression : MonoBehaviour
         // Volume follows the settings every frame.
         source.volume = SettingManager.sfxChange;
         // Revert is usable only after all three points are spent.
-        if (minusOne == 0)
+        if (pointsLeft == 0)
         {
             RevertButton.GetComponent<Button>().interactable = true;
         }

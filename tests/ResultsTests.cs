@@ -94,7 +94,7 @@ public class ResultsTests : GameTest
     {
         // As the first visit left them: two points in health and none left to spend.
         SkillProgression.pointsInHealth = 2;
-        SkillProgression.minusOne = 0;
+        SkillProgression.pointsLeft = 0;
         PlayerTopDownController.maxHealth = 8;
         var skills = Results().SkillBoard.GetComponent<SkillProgression>();
         skills.gameObject.SetActive(true);
