@@ -79,7 +79,7 @@ public class MapGenerator : MonoBehaviour {
         }
 
         //Instances first room 
-        roomSpawned[0] = Instantiate(roomPrefabs[1], new Vector3(0, 0, 0), Quaternion.Euler(0, 0, -90)) as GameObject;
+        roomSpawned[0] = Instantiate(roomPrefabs[1], new Vector3(0, 0, 0), Quaternion.Euler(0, 0, -90));
         // Slot 0 has no "_prefab" suffix, so ExitLevel and AddChest, which look for "Room{n}_0",
         // never choose the starting room.
         roomSpawned[0].name = "Room0";
@@ -208,7 +208,7 @@ public class MapGenerator : MonoBehaviour {
     public void Instance(float x, float y, int r, int minRNG, int maxRNG)
     {
         RNG = Random.Range(minRNG, maxRNG);
-        roomSpawned[room] = Instantiate(roomPrefabs[RNG], new Vector3(x, y, 0), Quaternion.Euler(0, 0, r)) as GameObject;
+        roomSpawned[room] = Instantiate(roomPrefabs[RNG], new Vector3(x, y, 0), Quaternion.Euler(0, 0, r));
         roomSpawned[room].name = "Room" + roomNumber + "_" + RNG;
         roomNumber = roomNumber + 1;
         room = room + 1;

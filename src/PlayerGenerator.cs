@@ -49,7 +49,7 @@ public class PlayerGenerator : MonoBehaviour {
         // Player is static, so only the first scene spawns one; later scenes reuse it.
         if (Player == null)
         {
-            Player = Instantiate(player, new Vector3(0, startPosition, 0), Quaternion.identity) as GameObject;
+            Player = Instantiate(player, new Vector3(0, startPosition, 0), Quaternion.identity);
             Player.name = "Player";
         }
     }

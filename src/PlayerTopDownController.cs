@@ -295,7 +295,7 @@ public class PlayerTopDownController : MonoBehaviour {
                 }
                 source.PlayOneShot(shoot);
                 // The arrow keeps the emitter rotation set for the current facing.
-                arrowClone[arrowNum] = (GameObject)Instantiate(arrow, new Vector3(emitter.transform.position.x, emitter.transform.position.y), Quaternion.Euler(0, 0, emitter.transform.eulerAngles.z));
+                arrowClone[arrowNum] = Instantiate(arrow, new Vector3(emitter.transform.position.x, emitter.transform.position.y), Quaternion.Euler(0, 0, emitter.transform.eulerAngles.z));
                 arrowClone[arrowNum].GetComponent<Rigidbody2D>().AddForce(dir * arrowSpeed, ForceMode2D.Force);
                 arrowNum++;
                 // Arrows are only spent here; firing stops at 0.
