@@ -52,7 +52,7 @@ public class EnemySpawn : MonoBehaviour {
 		// Null markers are skipped.
 		for (int i = 0; i < exploBarrelSpawn.Length; i++) {
 			if (exploBarrelSpawn[i] != null) {
-				GameObject spawn4 = Instantiate (exploBarrel, exploBarrelSpawn[i].transform.position, Quaternion.identity);
+				Instantiate (exploBarrel, exploBarrelSpawn[i].transform.position, Quaternion.identity);
 				exploBarrelSpawn[i].GetComponent<SpriteRenderer>().enabled = false;
 			}
 		}
@@ -60,7 +60,7 @@ public class EnemySpawn : MonoBehaviour {
 		// Plain barrels follow the same rule as the explosive ones above.
 		for (int i = 0; i < barrelSpawn.Length; i++) {
 			if (barrelSpawn[i] != null) {
-				GameObject spawn4 = Instantiate (barrel, barrelSpawn[i].transform.position, Quaternion.identity);
+				Instantiate (barrel, barrelSpawn[i].transform.position, Quaternion.identity);
 				barrelSpawn[i].GetComponent<SpriteRenderer>().enabled = false;
 			}
 		}

@@ -35,14 +35,7 @@ public class FireBall : MonoBehaviour
 		if(other.gameObject.tag == "Player")
 		{
 			anim.SetInteger("State", 1);
-			GameObject go;
-
-			go = GameObject.Find("Player");
-
-			PlayerStats p;
-
-			p = go.GetComponent<PlayerStats>();
-			p.PlayerHit();
+			GameObject.Find("Player").GetComponent<PlayerStats>().PlayerHit();
 		}
 	}
 
@@ -81,7 +74,7 @@ public class FireBall : MonoBehaviour
 		{
 			if(isBlood)
 			{
- 				GameObject fireballs = Instantiate(trail, transform.position, Quaternion.Euler(0, 0, Random.Range(0, 360)));
+ 				Instantiate(trail, transform.position, Quaternion.Euler(0, 0, Random.Range(0, 360)));
 				readyToFire = false;
 			}
 		}

@@ -63,11 +63,11 @@ public class SmallChest : MonoBehaviour
         int ItemNumber = Random.Range(0, item.Length);
         if (isBronze == true)
         {
-            GameObject Item = Instantiate(item[ItemNumber], spawn.transform.position, Quaternion.identity);
+            Instantiate(item[ItemNumber], spawn.transform.position, Quaternion.identity);
         }
         if (isSilver == true)
         {
-            GameObject SilverItems = Instantiate(silverItems[ItemNumber], spawn.transform.position, Quaternion.identity);
+            Instantiate(silverItems[ItemNumber], spawn.transform.position, Quaternion.identity);
         }
         
     }
