@@ -34,8 +34,8 @@ public class HeartUI : MonoBehaviour {
 			Health [i].GetComponent <Image> ().enabled = true;
 		}
 
-		// Hearts above the current value are hidden, up to the fixed count of 10.
-		for (int i = PlayerStats.Health + 1; i < 10; i++) {
+		// Hearts above the current value are hidden, up to maximumHealth.
+		for (int i = PlayerStats.Health + 1; i < maximumHealth; i++) {
 			if(PlayerStats.Health >= -1 )
 			{
 			    Health [i].GetComponent <Image> ().enabled = false;
