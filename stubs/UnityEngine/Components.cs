@@ -135,7 +135,7 @@ namespace UnityEngine
         /// <summary>Host's part: forces change the velocity, and the velocity moves the body.</summary>
         internal void Step(float dt)
         {
-            if (constraints == RigidbodyConstraints2D.FreezeAll) { velocity = new Vector2(0, 0); force = velocity; return; }
+            if (constraints == RigidbodyConstraints2D.FreezeAll) { velocity = force = new Vector2(0, 0); return; }
             velocity = new Vector2(velocity.x + force.x / mass * dt, velocity.y + force.y / mass * dt);
             force = new Vector2(0, 0);
             transform.position = transform.position + (Vector3)(velocity * dt);
